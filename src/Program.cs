@@ -9,7 +9,7 @@ public static class Program
     public static void Main(string[] args)
     {
         int frames = int.Parse(args.LastOrDefault(a => a.StartsWith("frames="))?.Substring(7) ?? "600"), n = 0;
-        SceneManager.scenes = new Action[] { () => Scene0(args) };
+        SceneManager.scenes = [() => Scene0(args)];
         Application.isPlaying = true;
         SceneManager.LoadSceneAsync(0);
         for (; n < frames && Application.isPlaying; n++) Application.Frame(1f / 60);

@@ -33,6 +33,7 @@ public class TestsPawn : MonoBehaviour
     private Vector3 lastSpawnRot;
     
     private int currentSpawns = 0;
+    private bool isReloading;
     
     private void Start()
     {
@@ -78,10 +79,11 @@ public class TestsPawn : MonoBehaviour
             {
                 Application.Quit();
             }
-            else
+            else if (!isReloading)
             {
                 // Reloading the scene restarts the test; this component's fields reset in the new
                 // scene's Start.
+                isReloading = true;
                 SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().buildIndex);
             }
             // Without this return, spawning would continue past maxSpawns while the reload or quit
